@@ -46,7 +46,7 @@ namespace IxmeFen {
             } while (stopwatch.Elapsed.TotalSeconds < 5); // 等待最多5秒
 
             if (!hasExited) {
-                Trace.TraceInformation($"Warning: Process '{process.ProcessName}' has not exited after 10 seconds. Attempting to terminate it...");
+                Trace.TraceInformation($"Warning: Process '{process.ProcessName}' has not exited after 5 seconds. Attempting to terminate it...");
 
                 try {
                     process.Kill(); // 尝试终止进程
