@@ -4,7 +4,7 @@ cd "$(dirname "$0")/.." || exit 1
 dotnet build -nologo -v q >/dev/null && cc -o stubs/Calvinia.exe stubs/Calvinia.c || exit 1
 export MONO_TRACE_LISTENER=Console.Out
 pass=0 fail=0
-check() { if eval "$2"; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAILED: $1"; fi; }
+check() { if [ $? = 0 ]; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAILED: $1"; fi; }
 watchdog() { mono 002_IxmeFen/bin/Debug/net48/IxmeFen.exe; }
 # Process IDs of the stand-in; with "live", zombies left.
 calvinia() { for f in /proc/[0-9]*/stat; do read -r pid name state _ <"$f" 2>/dev/null || continue
@@ -12,20 +12,19 @@ calvinia() { for f in /proc/[0-9]*/stat; do read -r pid name state _ <"$f" 2>/de
 
 for _ in $(seq 30); do [ -z "$(calvinia)" ] && break; sleep 1; done
 out=$(watchdog)
-check "no Calvinia running" '[[ $out == *"No running process found for '"'Calvinia.exe'"'"* ]]'
+[[ $out == *"No running process found for 'Calvinia.exe'"* ]]; check "no Calvinia running"
 
 stubs/Calvinia.exe 2 >/dev/null &
 out=$(watchdog)
-check "stand-in exits by itself" '[[ $out == *"has exited"* ]]'
+[[ $out == *"has exited"* ]]; check "stand-in exits by itself"
 wait
 
-(cd stubs && timeout 10 mono ../001_MivaTix/bin/Debug/net48/MivaTix.exe >/dev/null 2>&1)
-check "launcher returns at once" "[ $? = 0 ]"
-check "launcher started Calvinia.exe" '[ -n "$(calvinia live)" ]'
+(cd stubs && timeout 10 mono ../001_MivaTix/bin/Debug/net48/MivaTix.exe >/dev/null 2>&1); check "launcher returns at once"
+[ -n "$(calvinia live)" ]; check "launcher started Calvinia.exe"
 
 out=$(watchdog)
-check "watchdog warns after 5 seconds" '[[ $out == *"has not exited after 5 seconds"* ]]'
-check "watchdog kills Calvinia.exe" '[[ $out == *"has been successfully terminated"* ]] && [ -z "$(calvinia live)" ]'
+[[ $out == *"has not exited after 5 seconds"* ]]; check "watchdog warns after 5 seconds"
+[[ $out == *"has been successfully terminated"* ]] && [ -z "$(calvinia live)" ]; check "watchdog kills Calvinia.exe"
 
 echo "$pass passed, $fail failed"
 [ "$fail" = 0 ]
