@@ -6,7 +6,7 @@ export MONO_TRACE_LISTENER=Console.Out
 pass=0 fail=0
 check() { if [ $? = 0 ]; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAILED: $1"; fi; }
 watchdog() { mono 002_IxmeFen/bin/Debug/net48/IxmeFen.exe; }
-# Process IDs of the stand-in; with "live", zombies left.
+# Process IDs of the stand-in; with "live", zombies left out.
 calvinia() { for f in /proc/[0-9]*/stat; do read -r pid name state _ <"$f" 2>/dev/null || continue
   [ "$name" = "(Calvinia.exe)" ] && { [ "$1" != live ] || [ "$state" != Z ]; } && echo "$pid"; done; }
 
