@@ -37,7 +37,7 @@ namespace IxmeFen {
                 Thread.Sleep(1000); // 每秒检查一次进程
                 process.Refresh();
                 if (process.HasExited) {
-                    Trace.TraceInformation($"Process '{process.ProcessName}' has exited, the program will now exit.");
+                    Trace.TraceInformation($"Process '{runProcessName}' has exited, the program will now exit.");
                     hasExited = true;
                     break;
                 } else {
