@@ -5,7 +5,7 @@ dotnet build -nologo -v q >/dev/null && cc -o stubs/Calvinia.exe stubs/Calvinia.
 export MONO_TRACE_LISTENER=Console.Out
 pass=0 fail=0
 check() { if [ $? = 0 ]; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAILED: $1"; fi; }
-watchdog() { mono 002_IxmeFen/bin/Debug/net48/IxmeFen.exe; }
+watchdog() { mono IxmeFen/bin/Debug/net48/IxmeFen.exe; }
 # Process IDs of the stand-in; with "live", zombies left out.
 calvinia() { for f in /proc/[0-9]*/stat; do read -r pid name state _ <"$f" 2>/dev/null || continue
   [ "$name" = "(Calvinia.exe)" ] && { [ "$1" != live ] || [ "$state" != Z ]; } && echo "$pid"; done; }
@@ -19,7 +19,7 @@ out=$(watchdog)
 [[ $out == *"has exited"* ]]; check "stand-in exits by itself"
 wait
 
-(cd stubs && timeout 10 mono ../001_MivaTix/bin/Debug/net48/MivaTix.exe >/dev/null 2>&1); check "launcher returns at once"
+(cd stubs && timeout 10 mono ../MivaTix/bin/Debug/net48/MivaTix.exe >/dev/null 2>&1); check "launcher returns at once"
 [ -n "$(calvinia live)" ]; check "launcher started Calvinia.exe"
 
 out=$(watchdog)
