@@ -10,7 +10,7 @@ namespace IxmeFen {
         static void Main(string[] args) {
             string runExeName = "Calvinia.exe";
             if (string.IsNullOrWhiteSpace(runExeName)) {
-                Trace.TraceInformation($"EXE name cannot be empty, the program will now exit.");
+                Trace.TraceInformation("EXE name cannot be empty, the program will now exit.");
                 return;
             }
 
